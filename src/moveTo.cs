@@ -31,13 +31,12 @@ public class moveTo : MonoBehaviour
          {
 	           if(freezYpos)
 	           {
-	                // MoveBy treats x and y as offsets, so the current world y is passed here as
-	                // an offset, not held fixed.
-	                iTween.MoveBy(gameObject, iTween.Hash("x",xPos,"y",gameObject.transform.position.y, "time", time, "easeType", iTween.EaseType.linear));
+	                // MoveBy treats x and y as offsets, so an offset of 0 holds the axis fixed.
+	                iTween.MoveBy(gameObject, iTween.Hash("x",xPos,"y",0f, "time", time, "easeType", iTween.EaseType.linear));
 	            }
 	            else if(freezXpos)
 	            {
-	                iTween.MoveBy(gameObject, iTween.Hash("x",gameObject.transform.position.x,"y",yPos, "time", time, "easeType", iTween.EaseType.linear));
+	                iTween.MoveBy(gameObject, iTween.Hash("x",0f,"y",yPos, "time", time, "easeType", iTween.EaseType.linear));
 	            }
 	            else
 	            {
@@ -50,11 +49,11 @@ public class moveTo : MonoBehaviour
 	           {
 	                // pingPong runs the offset forward and back without end, until the tween is
 	                // stopped or the object is disabled.
-	                iTween.MoveBy(gameObject, iTween.Hash("x",xPos,"y",gameObject.transform.position.y, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+	                iTween.MoveBy(gameObject, iTween.Hash("x",xPos,"y",0f, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 	            }
 	            else if(freezXpos)
 	            {
-	                iTween.MoveBy(gameObject, iTween.Hash("x",gameObject.transform.position.x,"y",yPos, "time", time, "easeType", iTween.EaseType.linear , "loopType", iTween.LoopType.pingPong));
+	                iTween.MoveBy(gameObject, iTween.Hash("x",0f,"y",yPos, "time", time, "easeType", iTween.EaseType.linear , "loopType", iTween.LoopType.pingPong));
 	            }
 	            else
 	            {

@@ -87,7 +87,7 @@ public class iTween : MonoBehaviour
 		if (by)
 			return start + value;
 		if (method == "RotateTo")
-			return start + (((value - start) % 360 + 540) % 360 - 180);
+			return start + (value - start > 180 ? value - start - 360 : value - start < -180 ? value - start + 360 : value - start);
 		return value;
 	}
 
