@@ -79,6 +79,7 @@ public class OperationScene : MonoBehaviour {
 	void Start () {
 		// Logged once per load of this scene.
 		FirebaseAnalytics.LogEvent ("BrainOperationScene"); 
+		GameManager.Instance.stichesCount = 0;
 AdsCalling.Instance.ShowInterstitial();
 ;	}
 	

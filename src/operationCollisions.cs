@@ -43,8 +43,8 @@ public class operationCollisions : MonoBehaviour {
 		}
 		else if (other.transform.name == "needleGP"  && this.transform.tag == "stich") 
 		{
-			// The count lives on GameManager and is never reset here, so replaying the scene needs
-			// it cleared elsewhere.
+			// The count lives on GameManager; OperationScene.Start clears it each time the scene
+			// is played.
 			GameManager.Instance.stichesCount += 1;
 			if(GameManager.Instance.stichesCount<8)
 			{
