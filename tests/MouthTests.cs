@@ -252,7 +252,7 @@ public class MouthTests
 		if (cleared)
 			return;
 		Assert.Equal("00:00", game.TimerClock.GetComponent<tk2dTextMesh>().text);
-		game.SendMessage("onReplay");
+		game.gameObject.SendMessage("onReplay");
 		Player.Frame();
 		Assert.True(game == null);
 		Assert.Equal("MiniGame", Player.Level);

@@ -63,7 +63,7 @@ public class NavigationTests
 			("onKidneyButton", true, false, false), ("onTonsilsButton", false, true, false), ("onBrainButton", false, false, true) })
 		{
 			gm.isKidney = gm.isTonsils = gm.isBrain = true;
-			BuildSurgerySelection(0).SendMessage(button);
+			BuildSurgerySelection(0).gameObject.SendMessage(button);
 			Assert.Equal((kidney, tonsils, brain), (gm.isKidney, gm.isTonsils, gm.isBrain));
 			Assert.Equal("CharacterSelection", Player.Level);
 		}
@@ -175,7 +175,7 @@ public class NavigationTests
 		foreach (var (button, stage, level) in new[] { ("checkUp", 1, "CheckUpBone"), ("Cleaning", 2, "RibsCuttingScene"), ("replace", 3, "RibsCuttingScene") })
 		{
 			GameManager.Instance.StageSelected = 0;
-			stages.SendMessage(button);
+			stages.gameObject.SendMessage(button);
 			Assert.Equal(stage, GameManager.Instance.StageSelected);
 			Assert.Equal(level, Player.Level);
 		}

@@ -203,6 +203,5 @@ namespace UnityEngine.UI
 
 	public class Text : Behaviour
 	{
-		public string text;
 	}
 }

@@ -71,8 +71,6 @@ namespace UnityEngine
 		internal bool prefab;
 		string objectTag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;

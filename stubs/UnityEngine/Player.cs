@@ -6,7 +6,7 @@
 //   Frame(), Run(s)     runs one frame, or s seconds of frames, at a fixed step of 1/60 s
 //   Press(p), Move(p), Release()   the mouse at a screen point (pixels, origin bottom left)
 //   Key(k)              a key pressed for one frame
-// and reads back what the player shows: Level, LevelIndex, OpenedURL, HasQuit and Log.
+// and reads back what the player shows: Level, OpenedURL, HasQuit and Log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace UnityEngine
 
 		public static List<string> BuildOrder = new List<string>();
 		public static string Level { get; private set; }
-		public static int LevelIndex { get; private set; }
+		internal static int LevelIndex { get; private set; }
 		public static string OpenedURL { get; set; }
 		public static bool HasQuit { get; internal set; }
 		public static readonly List<string> Log = new List<string>();
