@@ -114,12 +114,12 @@ public class iTween : MonoBehaviour
 		if (pingPong)
 		{
 			float cycle = phase % 2;
-			Current = Vector3Lerp(from, to, cycle <= 1 ? cycle : 2 - cycle);
+			Current = Vector3.Lerp(from, to, cycle <= 1 ? cycle : 2 - cycle);
 			return;
 		}
 		if (phase < 1)
 		{
-			Current = Vector3Lerp(from, to, phase);
+			Current = Vector3.Lerp(from, to, phase);
 			return;
 		}
 		Current = to;
@@ -132,6 +132,4 @@ public class iTween : MonoBehaviour
 				World.Send(target, (string)args["oncomplete"], null);
 		}
 	}
-
-	static Vector3 Vector3Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
 }

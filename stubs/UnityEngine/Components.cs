@@ -89,9 +89,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		internal string state;
-
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName) { }
 	}
 
 	/// An orthographic camera looking along +z at a fixed 640 x 960 portrait screen, 10 units high.

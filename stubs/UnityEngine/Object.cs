@@ -39,7 +39,7 @@ namespace UnityEngine
 			GameObject copy = World.Clone(source, null);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			World.Wake(copy);
+			World.Refresh(copy);
 			return original is Component ? copy.GetComponent(original.GetType()) : copy;
 		}
 
@@ -172,7 +172,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
+		internal Type m_Type0;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
@@ -206,9 +206,7 @@ namespace UnityEngine
 				return false;
 			try
 			{
-				object result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { argument } : null);
-				if (result is System.Collections.IEnumerator routine && c is MonoBehaviour b)
-					b.StartCoroutine(routine);
+				m.Invoke(c, m.GetParameters().Length == 1 ? new[] { argument } : null);
 			}
 			catch (TargetInvocationException e)
 			{

@@ -167,8 +167,6 @@ namespace UnityEngine
 				Refresh(child.gameObject);
 		}
 
-		internal static void Wake(GameObject go) { Refresh(go); }
-
 		internal static bool Send(GameObject go, string message, object argument)
 		{
 			bool received = false;

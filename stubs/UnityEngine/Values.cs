@@ -118,8 +118,8 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
-		public Vector3 extents;
+		internal Vector3 center;
+		internal Vector3 extents;
 
 		internal Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
