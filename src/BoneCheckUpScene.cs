@@ -179,10 +179,10 @@ public class BoneCheckUpScene : MonoBehaviour {
 	IEnumerator MoveOxyOut()
 	{
 		yield return new WaitForSeconds(1.1f);
-		gpTools [4].GetComponent<AudioSource>().Play();
+		gpTools [3].GetComponent<AudioSource>().Play();
 		oxyWire.GetComponent<moveTo>().enabled = false;
 		yield return new WaitForSeconds(3.0f);
-		gpTools [4].GetComponent<AudioSource>().Stop();
+		gpTools [3].GetComponent<AudioSource>().Stop();
 		oxyWire.GetComponent<moveTo>().MoveOutOfScreen  = true;
 		oxyWire.GetComponent<moveTo>().enabled = true;
 		callShowNextTool();

@@ -50,6 +50,7 @@ public class  HeadShaving: MonoBehaviour
 	{
 
 		FirebaseAnalytics.LogEvent ("HairCuttingScene");
+		GameManager.Instance.FoamCollided = 0;
 		//set the character and hair
 
 		Characters.transform.GetChild (GameManager.Instance.characterID).gameObject.SetActive(true);

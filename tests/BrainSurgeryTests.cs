@@ -174,8 +174,17 @@ public class BrainSurgeryTests
 	public void HeadShavingCreamsShavesWipesAndShowsNext()
 	{
 		GameManager.Instance.characterID = 2;
-		GameManager.Instance.FoamCollided = 0;
 		HeadShaving hs = BuildShaving();
+		hs.CreamPressable = true;
+		Player.Frame();
+		Path(hs.creamGP, hs.CreamPressed, -2, 1.75f, 2, 1.75f);
+		Scene.Run(2);
+		Player.Release();
+		Assert.True(GameManager.Instance.FoamCollided > 0);
+		hs.BackClick();
+		Assert.Equal("CheckUp", Player.Level);
+
+		hs = BuildShaving();
 		hs.CreamPressable = true;
 		Player.Frame();
 		Assert.True(hs.Characters.transform.GetChild(2).gameObject.activeSelf && hs.hair.transform.GetChild(2).gameObject.activeSelf);
@@ -199,8 +208,6 @@ public class BrainSurgeryTests
 		Player.Release();
 		Assert.Equal(0, GameManager.Instance.FoamCollided);
 		Assert.True(hs.nextButton.activeSelf && hs.sceneEndParticles.activeSelf);
-		hs.BackClick();
-		Assert.Equal("CheckUp", Player.Level);
 		hs.changeScene();
 		Assert.Equal("operationScene", Player.Level);
 	}
