@@ -133,25 +133,6 @@ namespace UnityEngine
 
 		static float Divide(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		/// Gives the object a RectTransform in this one's place, as adding a Canvas does.
-		internal void BecomeRect()
-		{
-			RectTransform rect = new RectTransform();
-			rect.gameObject = gameObject;
-			rect.parentTransform = parentTransform;
-			rect.localPos = localPos;
-			rect.localRot = localRot;
-			rect.localScl = localScl;
-			if (parentTransform != null)
-				parentTransform.children[parentTransform.children.IndexOf(this)] = rect;
-			foreach (Transform child in children)
-			{
-				child.parentTransform = rect;
-				rect.children.Add(child);
-			}
-			gameObject.ReplaceTransform(rect);
-		}
-
 		internal void CopyFrom(Transform other)
 		{
 			localPos = other.localPos;

@@ -136,19 +136,11 @@ namespace UnityEngine
 			foreach (RequireComponent need in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(need.m_Type0) == null)
 					AddComponent(need.m_Type0);
-			if (type == typeof(Canvas) && !(transform is RectTransform))
-				transform.BecomeRect();
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
 			World.Refresh(this);
 			return c;
-		}
-
-		internal void ReplaceTransform(Transform t)
-		{
-			components[components.IndexOf(transform)] = t;
-			transform = t;
 		}
 
 		/// Calls the method on every behaviour of the object; with no receiver it logs an error.

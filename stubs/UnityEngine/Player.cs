@@ -416,25 +416,17 @@ namespace UnityEngine
 			Ray ray = camera.ScreenPointToRay(Input.mousePosition);
 			GameObject best = null;
 			float nearest = float.MaxValue;
-			foreach (Collider c in Colliders(false))
-			{
-				Bounds b = c.bounds;
-				if (ray.origin.x >= b.min.x && ray.origin.x <= b.max.x && ray.origin.y >= b.min.y && ray.origin.y <= b.max.y && b.min.z - ray.origin.z <= nearest)
+			foreach (bool flat in new[] { false, true })
+				foreach (Collider c in Colliders(flat))
 				{
-					nearest = b.min.z - ray.origin.z;
-					best = c.gameObject;
+					Bounds b = c.bounds;
+					float distance = (flat ? c.transform.position.z : b.min.z) - ray.origin.z;
+					if (ray.origin.x >= b.min.x && ray.origin.x <= b.max.x && ray.origin.y >= b.min.y && ray.origin.y <= b.max.y && distance <= nearest)
+					{
+						nearest = distance;
+						best = c.gameObject;
+					}
 				}
-			}
-			foreach (Collider c in Colliders(true))
-			{
-				Bounds b = c.bounds;
-				float distance = c.transform.position.z - ray.origin.z;
-				if (ray.origin.x >= b.min.x && ray.origin.x <= b.max.x && ray.origin.y >= b.min.y && ray.origin.y <= b.max.y && distance <= nearest)
-				{
-					nearest = distance;
-					best = c.gameObject;
-				}
-			}
 			return best;
 		}
 	}
