@@ -264,6 +264,16 @@ public class BrainSurgeryTests
 		return op;
 	}
 
+	/// Rubs the dettol on the head for the seconds, then lets it go back.
+	static void Dettol(OperationScene op, float seconds)
+	{
+		Path(op.Detol, op.DetolePressed, 0, 2);
+		Scene.Run(seconds);
+		Player.Release();
+		op.DetoleReleased();
+		Scene.Run(1);
+	}
+
 	static void Stitch(OperationScene op, AnimationEndingFunctions events)
 	{
 		op.NeedlePressed();
@@ -291,11 +301,7 @@ public class BrainSurgeryTests
 		Assert.True(op.pickerWYellowCotton.activeSelf);
 		Scene.Run(4);
 		Assert.True(op.detolOnHead.activeSelf);
-		Path(op.Detol, op.DetolePressed, 0, 2);
-		Scene.Run(2);
-		Player.Release();
-		op.DetoleReleased();
-		Scene.Run(1);
+		Dettol(op, 2);
 		Assert.Equal(-100, op.Detol.transform.position.x);
 		Assert.True(op.Marker.activeSelf);
 		events.disablePicker();
@@ -337,19 +343,11 @@ public class BrainSurgeryTests
 	{
 		OperationScene op = BuildOperation(out _);
 		op.detolOnHead.SetActive(true);
-		Path(op.Detol, op.DetolePressed, 0, 2);
-		Scene.Run(.5f);
-		Player.Release();
-		op.DetoleReleased();
-		Scene.Run(1);
+		Dettol(op, .5f);
 		Assert.InRange(op.detolOnHead.GetComponent<Image>().color.a, .2f, .9f);
 		Assert.Equal(2, op.Detol.transform.position.x, 3);
 		Assert.False(op.Marker.activeSelf);
-		Path(op.Detol, op.DetolePressed, 0, 2);
-		Scene.Run(1.5f);
-		Player.Release();
-		op.DetoleReleased();
-		Scene.Run(1);
+		Dettol(op, 1.5f);
 		Assert.Equal(-100, op.Detol.transform.position.x);
 		Assert.True(op.Marker.activeSelf);
 	}

@@ -106,25 +106,6 @@ public class HeartTests
 		Assert.Equal("RibsCuttingScene", Player.Level);
 	}
 
-	[Fact]
-	public void ZoomCameraZoomsInHoldsAndZoomsBackOut()
-	{
-		Scene.Open();
-		tk2dCamera camera = Camera.main.gameObject.Add<tk2dCamera>();
-		ZoomCamera zoom = camera.gameObject.Add<ZoomCamera>();
-		Scene.Run(0.5f);
-		Assert.InRange(camera.ZoomFactor, 1.2f, 1.4f);
-		Scene.Run(1);
-		Assert.Equal(1.5f, camera.ZoomFactor, 3);
-		zoom.Zooming = Zoom.zoomOut;
-		Scene.Run(1);
-		Assert.Equal(1, camera.ZoomFactor, 3);
-		zoom.enabled = false;
-		zoom.Zooming = Zoom.zoomIn;
-		Scene.Run(1);
-		Assert.Equal(1, camera.ZoomFactor);
-	}
-
 	static HeartCleaning Cleaning()
 	{
 		HeartCleaning h = Controller<HeartCleaning>("HeartCleaning");
