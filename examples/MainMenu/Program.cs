@@ -32,7 +32,7 @@ static class Program
 				Player.Key(KeyCode.Escape);
 			else
 			{
-				MethodInfo button = menu == null ? null : typeof(MainMenu).GetMethod(line, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
+				MethodInfo button = typeof(MainMenu).GetMethod(line, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
 				if (button == null)
 				{
 					Console.WriteLine("no such button: " + line);
