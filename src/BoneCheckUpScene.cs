@@ -202,7 +202,7 @@ public class BoneCheckUpScene : MonoBehaviour {
 	public void NextScene()
 	{
 		GameManager.Instance.ToolCounter = 0;
-		GameManager.Instance.SaveplayerPrefs = GameManager.Instance.StageSelected;
+		GameManager.Instance.SaveplayerPrefs = Mathf.Max (GameManager.Instance.SaveplayerPrefs, GameManager.Instance.StageSelected);
 		Application.LoadLevel("StageSelection");
 	}
 	public void  PreviousScene()

@@ -61,7 +61,7 @@ public class CreamDMC : MonoBehaviour {
 			gameObject.transform.localScale = new Vector3 (1, 1);
 		}
 		if (rotateFlag) {
-			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear)); 
+			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localEulerAngles.x, "y", gameObject.transform.localEulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear)); 
 		}
 	}
 	
@@ -122,6 +122,7 @@ public class CreamDMC : MonoBehaviour {
 						{
 							StartCoroutine(MoveLazerOut());
 						}
+						break;
 					}
 				}
 			}

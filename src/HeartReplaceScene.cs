@@ -160,7 +160,7 @@ public class HeartReplaceScene : MonoBehaviour
         kidneyPointer.SetActive(false);
        
 
-        IceBox.SetActive(false);
+        IceBox.SetActive(true);
         // Disabled then re-enabled after setting MoveOutOfScreen, so moveTo.OnEnable runs again
         // and slides the ice box away.
         IceBox.GetComponent<moveTo>().enabled = false;
@@ -254,7 +254,7 @@ public class HeartReplaceScene : MonoBehaviour
         // ToolCounter is shared on GameManager, so it is reset before leaving, or the next scene
         // would start part way through its tools.
         GameManager.Instance.ToolCounter = 0;
-        GameManager.Instance.SaveplayerPrefs = GameManager.Instance.StageSelected;
+        GameManager.Instance.SaveplayerPrefs = Mathf.Max (GameManager.Instance.SaveplayerPrefs, GameManager.Instance.StageSelected);
         Application.LoadLevel("RibsJoiningScene");
     }
 

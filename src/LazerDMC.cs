@@ -95,7 +95,7 @@ public class LazerDMC : MonoBehaviour {
 
 		if(rotateFlag)
 		{
-			iTween.RotateTo(this.gameObject, iTween.Hash("x", this.gameObject.transform.localRotation.x, "y", this.gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(this.gameObject, iTween.Hash("x", this.gameObject.transform.localEulerAngles.x, "y", this.gameObject.transform.localEulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 			
 		}
 	}
@@ -168,10 +168,11 @@ public class LazerDMC : MonoBehaviour {
 
 				if(delayTime == 0)
 				{
-					continue;
+					break;
 				}
 				
 				Invoke("CallTargetFunction", delayTime);
+				break;
 			}
 
 				}

@@ -134,12 +134,13 @@ public class SkinJoiningScene : MonoBehaviour {
 		gpTools [GameManager.Instance.ToolCounter].SetActive (true);
 	}
 	/// <summary>
-	/// The selected stage is stored as progress, which StageSelection reads to unlock stages.
+	/// The selected stage is stored as progress unless a higher one is saved; StageSelection reads
+	/// it to unlock stages.
 	/// SurgeryCount is raised to at least 1 and never lowered here.
 	/// </summary>
 	public void NextScene (){
 		GameManager.Instance.ToolCounter = 0;
-		GameManager.Instance.SaveplayerPrefs = GameManager.Instance.StageSelected;
+		GameManager.Instance.SaveplayerPrefs = Mathf.Max (GameManager.Instance.SaveplayerPrefs, GameManager.Instance.StageSelected);
 		if (PlayerPrefs.GetInt ("SurgeryCount") < 1)
 			PlayerPrefs.SetInt ("SurgeryCount", 1);
 		Application.LoadLevel ("LastScene");

@@ -46,6 +46,9 @@ public class StainsCreamDMC : MonoBehaviour {
 	}
 
 	void OnMouseDown (){
+		if(isDragging){
+			return;
+		}
 		gameObject.GetComponent<AudioSource>().Play();
 		startPosition = gameObject.transform.position;
 		targetObject.SendMessage (targetFunctionOnClick);
@@ -63,7 +66,7 @@ public class StainsCreamDMC : MonoBehaviour {
 		}
 
 		if(rotateFlag){
-			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localEulerAngles.x, "y", gameObject.transform.localEulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 		}
 
 	}

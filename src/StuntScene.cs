@@ -199,13 +199,13 @@ public class StuntScene : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Resets the counter so the next scene starts at tool 0, then records the selected stage
+	/// Resets the counter so the next scene starts at tool 0, then records the selected stage, if higher,
 	/// before loading.
 	/// </summary>
 	public void NextScene()
 	{
 		GameManager.Instance.ToolCounter = 0;
-		GameManager.Instance.SaveplayerPrefs = GameManager.Instance.StageSelected;
+		GameManager.Instance.SaveplayerPrefs = Mathf.Max (GameManager.Instance.SaveplayerPrefs, GameManager.Instance.StageSelected);
 		Application.LoadLevel("LevelSelection");
 	}
 	public void  PreviousScene()

@@ -325,8 +325,9 @@ public class HeartTests
 
 		Scene.Run(1);
 		Scene.Drag(r.newHeart, 0, 2.5f);
-		Assert.False(r.IceBox.activeSelf);
-		Scene.Run(1.1f);
+		Scene.Run(.5f);
+		Assert.True(r.IceBox.transform.position.x < 0);
+		Scene.Run(.6f);
 		Assert.Equal(3, Counter);
 
 		Scene.Run(1);

@@ -77,6 +77,7 @@ public class JoiningTests
 		GameManager.Instance.ToolCounter = 0;
 		GameManager.Instance.StageSelected = 2;
 		PlayerPrefs.SetInt("SurgeryCount", 0);
+		GameManager.Instance.SaveplayerPrefs = 0;
 		SkinJoiningScene s = BuildSkinJoining();
 		Player.Frame();
 		s.LeftOpenerBtnPressed();
@@ -103,8 +104,10 @@ public class JoiningTests
 		Assert.Equal(1, PlayerPrefs.GetInt("SurgeryCount"));
 		Assert.Equal("LastScene", Player.Level);
 		PlayerPrefs.SetInt("SurgeryCount", 2);
+		GameManager.Instance.StageSelected = 1;
 		s.NextScene();
 		Assert.Equal(2, PlayerPrefs.GetInt("SurgeryCount"));
+		Assert.Equal(2, GameManager.Instance.SaveplayerPrefs);
 	}
 
 	[Fact]
@@ -134,6 +137,7 @@ public class JoiningTests
 		Scene.Open("CheckUpBone");
 		GameManager.Instance.ToolCounter = 0;
 		GameManager.Instance.StageSelected = 1;
+		GameManager.Instance.SaveplayerPrefs = 0;
 		BoneCheckUpScene b = Scene.Make("BoneCheckUpScene").Add<BoneCheckUpScene>();
 		b.gpTools = new GameObject[5];
 		for (int i = 0; i < 5; i++)

@@ -116,6 +116,8 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
+		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } }
+
 		internal Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
 
 		public Vector3 TransformPoint(Vector3 point)

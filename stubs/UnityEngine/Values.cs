@@ -158,6 +158,8 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+
+		public static int Max(int a, int b) { return a > b ? a : b; }
 	}
 
 	/// Seeded anew by Player.Reset, so each run of a scene draws the same numbers.
