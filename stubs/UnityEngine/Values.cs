@@ -39,10 +39,10 @@ namespace UnityEngine
 	/// Rotations as Unity keeps them; Euler angles apply z, then x, then y.
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		internal float x;
+		internal float y;
+		internal float z;
+		internal float w;
 
 		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
