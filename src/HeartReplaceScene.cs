@@ -131,7 +131,7 @@ public class HeartReplaceScene : MonoBehaviour
     {		
 		
         purpleClamp.SetActive(false);
-        brownClamp.SetActive(true);;
+        brownClamp.SetActive(true);
 
         iTween.Pause(purpleCPointer, "ScaleBy");
 		purpleCPointer.transform.localScale = new Vector3 (1,1);		

@@ -80,8 +80,8 @@ public class OperationScene : MonoBehaviour {
 		// Logged once per load of this scene.
 		FirebaseAnalytics.LogEvent ("BrainOperationScene"); 
 		GameManager.Instance.stichesCount = 0;
-AdsCalling.Instance.ShowInterstitial();
-;	}
+		AdsCalling.Instance.ShowInterstitial();
+	}
 	
 	// Update is called once per frame
 	void Update () {
