@@ -128,7 +128,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), new Vector3(0, 0, 1));
+			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)));
 		}
 	}
 
@@ -151,43 +151,23 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// The nearest enabled 3D box on an active object that the ray meets.
+		/// The nearest enabled 3D box on an active object that the ray meets; a box the ray starts
+		/// in is met at once.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
 			float best = float.MaxValue;
 			foreach (Collider c in World.Colliders(false))
 			{
-				float distance = Enter(ray, c.bounds);
-				if (distance >= 0 && distance < best)
+				Bounds b = c.bounds;
+				float distance = Math.Max(0, b.min.z - ray.origin.z);
+				if (ray.Crosses(b) && b.max.z >= ray.origin.z && distance < best)
 				{
 					best = distance;
 					hitInfo.collider = c;
-					hitInfo.distance = distance;
-					hitInfo.point = ray.origin + ray.direction * distance;
 				}
 			}
 			return hitInfo.collider != null;
-		}
-
-		static float Enter(Ray ray, Bounds box)
-		{
-			double near = 0, far = double.MaxValue;
-			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
-			float[] lo = { box.min.x, box.min.y, box.min.z }, hi = { box.max.x, box.max.y, box.max.z };
-			for (int i = 0; i < 3; i++)
-			{
-				if (d[i] == 0)
-				{
-					if (o[i] < lo[i] || o[i] > hi[i])
-						return -1;
-					continue;
-				}
-				double t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
-				near = Math.Max(near, Math.Min(t1, t2));
-				far = Math.Min(far, Math.Max(t1, t2));
-			}
-			return near <= far ? (float)near : -1;
 		}
 	}
 }

@@ -421,7 +421,7 @@ namespace UnityEngine
 				{
 					Bounds b = c.bounds;
 					float distance = (flat ? c.transform.position.z : b.min.z) - ray.origin.z;
-					if (ray.origin.x >= b.min.x && ray.origin.x <= b.max.x && ray.origin.y >= b.min.y && ray.origin.y <= b.max.y && distance <= nearest)
+					if (ray.Crosses(b) && distance <= nearest)
 					{
 						nearest = distance;
 						best = c.gameObject;

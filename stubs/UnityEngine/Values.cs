@@ -132,19 +132,23 @@ namespace UnityEngine
 		}
 	}
 
+	/// A ray from the camera, which looks along +z.
 	public struct Ray
 	{
 		internal Vector3 origin;
-		internal Vector3 direction;
 
-		internal Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+		internal Ray(Vector3 origin) { this.origin = origin; }
+
+		/// Whether the ray passes through the box's x and y.
+		internal bool Crosses(Bounds box)
+		{
+			return origin.x >= box.min.x && origin.x <= box.max.x && origin.y >= box.min.y && origin.y <= box.max.y;
+		}
 	}
 
 	public struct RaycastHit
 	{
 		internal Collider collider;
-		internal float distance;
-		internal Vector3 point;
 
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
