@@ -66,11 +66,7 @@ namespace UnityEngine
 		Quaternion localRot = Quaternion.identity;
 		Vector3 localScl = Vector3.one;
 
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent(value, true); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
